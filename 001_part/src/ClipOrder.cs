@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ClipOrder : MonoBehaviour
+{
+    public int renderQueue;
+    public Material Mat;
+
+    public ClipOrder() { }
+
+    /// <summary>
+    /// Reapplied every frame, so renderQueue changes take effect while playing.
+    /// </summary>
+    public virtual void Update() => Mat.renderQueue = renderQueue;
+
+	public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FollowXZ : MonoBehaviour
+{
+    public Transform Player;
+
+    public FollowXZ() { }
+
+	/// <summary>
+	/// Follows the player's x and z every physics step and keeps its own height.
+	/// </summary>
+	public virtual void FixedUpdate()
+	{
+		Vector3 pos = transform.position;
+		pos.x = Player.position.x;
+		transform.position = pos;
+		pos = transform.position;
+		pos.z = Player.position.z;
+		transform.position = pos;
+	}
+
+	public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class Moon : MonoBehaviour
+{
+	public Transform Player;
+	private Vector3 Diff;
+
+	public Moon() { }
+
+	public virtual void Start()
+	{
+		Vector3 startPos = new Vector3(Player.position.x, transform.position.y, Player.position.z);
+		// Places the moon 44.13 units horizontally from the player, at its own height.
+		transform.position = startPos + (transform.position - startPos).normalized * 44.13f;
+		Diff = transform.position - startPos;
+	}
+
+    public virtual void FixedUpdate()
+    {
+		transform.rotation = Quaternion.LookRotation(transform.position - Player.position);
+		Vector3 pos = transform.position;
+		pos.x = Player.position.x + Diff.x;
+		transform.position = pos;
+		pos = transform.position;
+		// Sinks 0.01 units per second, while the x and z offset to the player stays fixed.
+		pos.y = transform.position.y - Time.deltaTime * 0.01f;
+		transform.position = pos;
+		pos = transform.position;
+		pos.z = Player.position.z + Diff.z;
+		transform.position = pos;
+    }
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class PlaySoundAndDestroy : MonoBehaviour
+{
+    public float Delay = 0.0f;
+    public float Duration = 0.0f;
+
+    public PlaySoundAndDestroy() { }
+
+    public virtual IEnumerator Start()
+    {
+        // Needs an AudioSource on this object. The whole object is destroyed Delay + Duration
+        // seconds after start.
+        yield return (object) new WaitForSeconds(Delay);
+        audio.Play();
+        yield return (object)new WaitForSeconds(Duration);
+        Destroy(this.gameObject);
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class QualityTurnOff : MonoBehaviour
+{
+	public QualityTurnOff() { }
+
+	public virtual void Start()
+	{
+		// Quality 0, which is also what an unset key reads as, hides the object. Any other value
+		// leaves the component in place.
+		int playerPrefsInt = PlayerPrefs.GetInt("Quality");
+		if (playerPrefsInt != 0) return;
+		gameObject.SetActive(false);
+		Destroy(this);
+	}
+
+	public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class ShowInterstitial : MonoBehaviour
+{
+    public bool ShowAd;
+
+    public ShowInterstitial() { ShowAd = true; }
+
+    public virtual IEnumerator Start()
+    {
+        // Waits a frame before loading and another before showing, then reloads after 3 s for the
+        // next showing.
+        yield return (object) null;
+        AdmobAd.Instance().LoadInterstitialAd(true);
+        if (ShowAd)
+        {
+            yield return (object) null;
+            AdmobAd.Instance().ShowInterstitialAd();
+            yield return (object) new WaitForSeconds(3f);
+            AdmobAd.Instance().LoadInterstitialAd(true);
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}
