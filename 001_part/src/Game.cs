@@ -11,6 +11,12 @@ public class Game : MonoBehaviour
 
     public static bool PC;
 
+    /// <summary>
+    /// 0 plays the opening and 1 skips it, read from PlayerPrefs "PlayIntro" when asked, so it
+    /// holds the current value whatever order the scripts start in.
+    /// </summary>
+    public static int SkipCutscene => PlayerPrefs.GetInt("PlayIntro") == 1 ? 0 : 1;
+
     public static int JumpScaresCnt;
     public static Game ThisGame;
 

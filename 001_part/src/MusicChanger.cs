@@ -32,7 +32,7 @@ public class MusicChanger : MonoBehaviour
 			while (!(bool)(UnityEngine.Object) Tracks[CurrentTrack]) CurrentTrack = (CurrentTrack + 1) % Tracks.Length;
 			float MaxVolume = TracksVolumes[CurrentTrack];
 			Source.clip = Tracks[CurrentTrack];
-			if (inGame) while ((bool) Game.MusicInTimeOut) yield return (object)null ;
+			if (inGame) while ((bool) Sounds.MusicInTimeOut) yield return (object)null ;
 			Source.Play();
 			Source.volume = MaxVolume;
             float t = 0.0f;
