@@ -88,6 +88,13 @@ namespace UnityEngine
 			Load(scene);
 		}
 
+		/// <summary>For the example: a scene object by name, else by tag, an active one first.</summary>
+		public static GameObject Find(string nameOrTag)
+		{
+			var live = objects.Where(g => !g.destroyed).OrderBy(g => g.activeInHierarchy ? 0 : 1).ToList();
+			return live.FirstOrDefault(g => g.name == nameOrTag) ?? live.FirstOrDefault(g => g.tag == nameOrTag);
+		}
+
 		/// <summary>Marks a hierarchy as an asset (a prefab): out of the scene until cloned.</summary>
 		public static void Asset(GameObject g)
 		{

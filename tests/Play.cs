@@ -1,0 +1,45 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Runs the start command, a fresh launch each call, with the typed commands.</summary>
+static class Play
+{
+	public static string NewPrefs() => Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+
+	public static string Run(string commands, string prefs = null, int seed = 1)
+	{
+		var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "example.dll"))
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			UseShellExecute = false,
+		};
+		start.Environment["PLAYERPREFS"] = prefs ?? NewPrefs();
+		start.Environment["SEED"] = seed.ToString();
+		using var process = Process.Start(start);
+		process.StandardInput.Write(commands.Replace(";", "\n"));
+		process.StandardInput.Close();
+		var output = process.StandardOutput.ReadToEnd();
+		process.WaitForExit();
+		return output;
+	}
+
+	/// <summary>The first-launch commands that start a game from the menu with the tutorial seen.</summary>
+	public const string ToGame = "click Start;wait 1;button Next;button Next;button Close;wait 0.2;";
+
+	/// <summary>An in-process engine with its own prefs, for the rules that need no launch.</summary>
+	public static StringWriter InProcess(string scene = null)
+	{
+		PlayerPrefs.Path = NewPrefs();
+		var output = new StringWriter();
+		Engine.Out = output;
+		Scenes.Register();
+		if (scene != null) Engine.Start(scene);
+		return output;
+	}
+}
