@@ -68,8 +68,10 @@ static class Program
 				var text = g.GetComponent<TextMesh>();
 				var rend = g.renderer;
 				var light = g.GetComponent<Light>();
-				Engine.Print($"{args}: active {g.activeInHierarchy}, position {g.transform.position}" + (text ? $", text \"{text.text}\"" : "")
-					+ (rend ? $", renderer {rend.enabled}" : "") + (light ? $", light {light.enabled}" : ""));
+				var vignette = g.GetComponent<Vignetting>();
+				Engine.Print($"{args}: active {g.activeInHierarchy}, position {g.transform.position}, rotation {g.transform.eulerAngles}"
+					+ (text ? $", text \"{text.text}\"" : "") + (rend ? $", renderer {rend.enabled}" : "") + (light ? $", light {light.enabled}" : "")
+					+ (vignette ? $", vignette {vignette.intensity:0.00}" : ""));
 				break;
 			case "prefs":
 				if (File.Exists(PlayerPrefs.Path)) foreach (var l in File.ReadAllLines(PlayerPrefs.Path)) Engine.Print("pref " + l);

@@ -166,6 +166,7 @@ public static class Scenes
 
 		// The player, its camera and eyelids.
 		var player = Make("Timmy", -19, 0, -10, null, "Player");
+		player.transform.rotation = Quaternion.Euler(0, 90, 0);
 		player.Add<CharacterController>();
 		var anim = player.Add<Animator>(a => a.enabled = false);
 		player.Add<Run>(r => r.enabled = false);

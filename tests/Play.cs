@@ -32,14 +32,28 @@ static class Play
 	/// <summary>The first-launch commands that start a game from the menu with the tutorial seen.</summary>
 	public const string ToGame = "click Start;wait 1;button Next;button Next;button Close;wait 0.2;";
 
-	/// <summary>An in-process engine with its own prefs, for the rules that need no launch.</summary>
-	public static StringWriter InProcess(string scene = null)
+	/// <summary>An in-process engine with its own prefs, started on a scene of the example (or an
+	/// empty one), for what needs a place no named object marks or a value nothing prints.</summary>
+	public static StringWriter InProcess(string scene = "Empty", int seed = 1)
 	{
 		PlayerPrefs.Path = NewPrefs();
 		var output = new StringWriter();
 		Engine.Out = output;
 		Scenes.Register();
-		if (scene != null) Engine.Start(scene);
+		Engine.Scenes["Empty"] = () => { };
+		UnityEngine.Random.seed = seed;
+		Engine.Start(scene);
+		return output;
+	}
+
+	/// <summary>The main scene as Try Again starts it (the opening skipped), half a second in.</summary>
+	public static StringWriter InMainScene(int seed = 1, bool pc = true)
+	{
+		var output = InProcess(seed: seed);
+		PlayerPrefs.SetInt("PlayIntro", 0);
+		Engine.Start("MainScene");
+		GameObject.Find("Game").GetComponent<Game>().isPC = pc;
+		Engine.Wait(0.5f);
 		return output;
 	}
 }

@@ -52,6 +52,7 @@ public class Game : MonoBehaviour
         Game.Lost = false;
 
         Game.CollectedPumpkinsCnt = 0;
+        Game.TotalPumpkinsCnt = 0;
         Game.JumpScaresCnt = 0;
 
         Game.KeyObtained = false;
@@ -88,7 +89,7 @@ public class Game : MonoBehaviour
         // Setting Lost hides the in-game pumpkin counter and marks the run as over.
         Lost = true;
 
-        PlayerPrefs.SetInt("CameCompleted", PlayerPrefs.GetInt("CameCompleted") + 1);
+        PlayerPrefs.SetInt("GameCompleted", PlayerPrefs.GetInt("GameCompleted") + 1);
 
         SavePumpkins();
 

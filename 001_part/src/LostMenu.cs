@@ -7,6 +7,12 @@ public class LostMenu : MonoBehaviour
 	public Ray TapRay;
 	public RaycastHit TapHit;
 
+	public virtual void Start()
+	{
+		PumpkinsText.text = "Pumpkins : " + PlayerPrefs.GetInt("Pumpkins");
+		BestText.text = "Best : " + PlayerPrefs.GetInt("BestPumpkins");
+	}
+
 	public virtual void Update()
 	{
 		if(Input.GetMouseButton(0))

@@ -254,7 +254,7 @@ public class StartMenu : MonoBehaviour
 						AO_Cross.SetActive(true);
 					}
 					
-					PlayerPrefs.SetInt("ChangedAO", 0);
+					PlayerPrefs.SetInt("ChangedAO", 1);
 				}
 				else if (G.name == "MotionBlur")
 				{
@@ -270,7 +270,7 @@ public class StartMenu : MonoBehaviour
 						MB_Cross.SetActive(true);
 					}
 					
-					PlayerPrefs.SetInt("ChangedMotionBlur", 0);
+					PlayerPrefs.SetInt("ChangedMotionBlur", 1);
 				}
 				else if (G.name == "Effects")
 				{
@@ -286,7 +286,7 @@ public class StartMenu : MonoBehaviour
 						EFF_Cross.SetActive(true);
 					}
 					
-					PlayerPrefs.SetInt("ChangedEffects", 0);
+					PlayerPrefs.SetInt("ChangedEffects", 1);
 				}
 			}
 		}

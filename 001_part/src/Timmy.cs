@@ -50,12 +50,21 @@ public class Timmy : MonoBehaviour{
 	[System.NonSerialized] public bool Blinking;
 
 	public virtual System.Collections.IEnumerator Start(){		
+		Vignette = Cam.GetComponent<Vignetting>();
 
-		yield return StartCoroutine(BlinkRepeat());
+		StartCoroutine(BlinkRepeat());
 		
+		// The spawn point is read first: a skip moves Timmy there as soon as it starts.
+		GameObject O = GameObject.Find("Level Center");
+		if(O)
+		{
+			SpawnPosition = O.transform.position;
+			SpawnRotation = O.transform.rotation;
+		}			
+
 		StartCoroutine(GrabCandleStartup());
         if (Game.SkipCutscene == 0)
-            StartCoroutine(ScriptedStart());
+            StartCoroutine("ScriptedStart");
         else if (Game.SkipCutscene == 1)
             StartCoroutine(SkipScriptedStart());
 
@@ -64,13 +73,6 @@ public class Timmy : MonoBehaviour{
 		// Start waits here until ScriptedStart or SkipScriptedStart clears this flag.
 		while(GeneratingWorldBullshit)
 			yield return null;
-		
-		GameObject O = GameObject.Find("Level Center");
-		if(O)
-		{
-			SpawnPosition = O.transform.position;
-			SpawnRotation = O.transform.rotation;
-		}			
 	}
 
 	public virtual System.Collections.IEnumerator BlinkRepeat(){

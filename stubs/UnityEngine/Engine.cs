@@ -115,9 +115,10 @@ namespace UnityEngine
 
 		public static void LoadLevel(string scene, AsyncOperation op) { levelToLoad = scene; loading = op; }
 
+		/// <summary>Plays the frames of that many seconds of real time.</summary>
 		public static void Wait(float seconds)
 		{
-			for (double end = time + seconds - 1e-6; time < end || Time.timeScale == 0 && seconds > 0; seconds -= 0.02f) Frame();
+			for (int frames = (int)Math.Round(seconds / 0.02f); frames > 0; frames--) Frame();
 		}
 
 		/// <summary>One frame: Start, FixedUpdate and triggers, Update, invokes, coroutines, OnGUI, then
@@ -131,7 +132,8 @@ namespace UnityEngine
 				any = false;
 				foreach (var b in Live().Where(b => !b.started && b.enabled).ToList())
 				{
-					if (b.destroyed || b.started) continue;
+					// A behaviour whose object is being destroyed does not start.
+					if (b.destroyed || b.started || Dying(b)) continue;
 					b.started = any = true;
 					if (b.Send("Start") is IEnumerator e) ((MonoBehaviour)b).StartCoroutine(e);
 				}
@@ -156,6 +158,13 @@ namespace UnityEngine
 				if (loading != null) loading.isDone = true;
 				loading = null;
 			}
+		}
+
+		static bool Dying(Behaviour b)
+		{
+			for (var t = b.transform; t; t = t.parent)
+				if (destroyQueue.Contains(t.gameObject)) return true;
+			return destroyQueue.Contains(b);
 		}
 
 		static IEnumerable<Behaviour> Live() => objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>();
@@ -243,9 +252,16 @@ namespace UnityEngine
 		public static int height { get; private set; } = 720;
 		public static bool lockCursor { get; set; }
 		public static int sleepTimeout { get; set; }
-		public static bool fullScreen { get; set; }
+		static bool full;
+		public static bool fullScreen { get => full; set { if (full != value) Engine.Print(value ? "screen: full" : "screen: windowed"); full = value; } }
 		public static Resolution[] resolutions => new[] { new Resolution { width = 1280, height = 720 }, new Resolution { width = 1920, height = 1080 } };
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+		public static void SetResolution(int w, int h, bool full)
+		{
+			width = w;
+			height = h;
+			fullScreen = full;
+			Engine.Print($"screen: {w} x {h}");
+		}
 	}
 
 	public static class Application

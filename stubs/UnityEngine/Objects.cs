@@ -219,7 +219,8 @@ namespace UnityEngine
 		internal object Send(string message, params object[] args)
 		{
 			var m = Engine.Message(GetType(), message, args.Length);
-			return m == null ? null : m.Invoke(this, args);
+			try { return m?.Invoke(this, args); }
+			catch (TargetInvocationException e) { Engine.Print("exception: " + e.InnerException.Message); return null; }
 		}
 	}
 
@@ -266,7 +267,8 @@ namespace UnityEngine
 			if (waiting is WaitForSeconds && Engine.time < until) return true;
 			if (waiting is Coroutine c && !c.done) return true;
 			if (waiting is AsyncOperation a && !a.isDone) return true;
-			if (done || !routine.MoveNext()) { done = true; return false; }
+			try { if (done || !routine.MoveNext()) { done = true; return false; } }
+			catch (Exception e) { Engine.Print("exception: " + e.Message); done = true; return false; }
 			waiting = routine.Current;
 			if (waiting is WaitForSeconds w) until = Engine.time + w.seconds - 1e-6;
 			return true;
