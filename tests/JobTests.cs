@@ -94,9 +94,10 @@ public class JobTests
 		Assert.Contains("Eyelid Top: active True, position (-19.00, 2.00", played);
 		Assert.Contains("Candle Light: active True", played);
 
-		var skipped = From(Play.Run(Play.ToGame + "wait 2;hold 0;show Timmy;wait 0.2;walk CandleTrigger;wait 10"), "Timmy: ");
-		Assert.StartsWith("Timmy: active True, position (-19.00, 0.00, -7.00)", skipped);
+		var skipped = From(Play.Run(Play.ToGame + "wait 2;hold 0;show Timmy;wait 0.2;walk CandleTrigger;wait 10"), "sound: CuttingFlesh");
+		Assert.Contains("Timmy: active True, position (-19.00, 0.00, -7.00)", skipped);
 		Assert.DoesNotContain("31 October", skipped);
+		Assert.DoesNotContain("1666", skipped);
 		Assert.DoesNotContain("Grab the candle", skipped);
 	}
 
