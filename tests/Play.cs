@@ -46,11 +46,12 @@ static class Play
 		return output;
 	}
 
-	/// <summary>The main scene as Try Again starts it (the opening skipped), half a second in.</summary>
-	public static StringWriter InMainScene(int seed = 1, bool pc = true)
+	/// <summary>The main scene half a second in, as Try Again starts it (the opening skipped) unless
+	/// the intro is asked for.</summary>
+	public static StringWriter InMainScene(int seed = 1, bool pc = true, bool intro = false)
 	{
 		var output = InProcess(seed: seed);
-		PlayerPrefs.SetInt("PlayIntro", 0);
+		PlayerPrefs.SetInt("PlayIntro", intro ? 1 : 0);
 		Engine.Start("MainScene");
 		GameObject.Find("Game").GetComponent<Game>().isPC = pc;
 		Engine.Wait(0.5f);
