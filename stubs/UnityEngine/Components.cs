@@ -42,7 +42,7 @@ namespace UnityEngine
 				float b = Vector3.Dot(o, d), q = Vector3.Dot(o, o) - c.Radius * c.Radius, disc = b * b - q;
 				if (q <= 0 || disc < 0) continue;
 				float t = -b - (float)Math.Sqrt(disc);
-				if (t >= 0 && t <= distance && t < hit.distance) hit = new RaycastHit { collider = c, distance = t, point = origin + d * t };
+				if (t >= 0 && t <= distance && t < hit.distance) hit = new RaycastHit { collider = c, distance = t };
 			}
 			return hit.collider;
 		}

@@ -133,7 +133,6 @@ namespace UnityEngine
 		public string tag { get => go.tag; set => go.tag = value; }
 		public Component GetComponent(Type type) => go.GetComponent(type);
 		public T GetComponent<T>() where T : Component => go.GetComponent<T>();
-		public Component GetComponent(string type) => go.GetComponent(type);
 		public Renderer renderer => go.GetComponent<Renderer>();
 		public Light light => go.GetComponent<Light>();
 		public AudioSource audio => go.GetComponent<AudioSource>();
@@ -183,11 +182,10 @@ namespace UnityEngine
 			set => localRotation = _parent ? Quaternion.Inverse(_parent.rotation) * value : value;
 		}
 
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
+		public Vector3 localEulerAngles => localRotation.eulerAngles;
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
 
