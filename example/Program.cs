@@ -69,9 +69,10 @@ static class Program
 				var rend = g.renderer;
 				var light = g.GetComponent<Light>();
 				var vignette = g.GetComponent<Vignetting>();
+				var sound = g.GetComponent<AudioSource>();
 				Engine.Print($"{args}: active {g.activeInHierarchy}, position {g.transform.position}, rotation {g.transform.eulerAngles}"
 					+ (text ? $", text \"{text.text}\"" : "") + (rend ? $", renderer {rend.enabled}" : "") + (light ? $", light {light.enabled}" : "")
-					+ (vignette ? $", vignette {vignette.intensity:0.00}" : ""));
+					+ (vignette ? $", vignette {vignette.intensity:0.00}" : "") + (sound ? $", volume {sound.volume:0.00}" : ""));
 				break;
 			case "prefs":
 				if (File.Exists(PlayerPrefs.Path)) foreach (var l in File.ReadAllLines(PlayerPrefs.Path)) Engine.Print("pref " + l);

@@ -277,12 +277,14 @@ public class JobTests
 	[Fact]
 	public void J14_WinningCountsTheCompletionAndShowsTheWinScene()
 	{
-		var run = From(Play.Run(AfterIntro + "walk Win;wait 1.5;prefs;wait 1;prefs;wait 26;click RateUs;click More;click Back;wait 1"), "scene: MainScene\n");
+		var run = From(Play.Run(AfterIntro + "walk Win;wait 1.5;prefs;wait 1;prefs;wait 22;show Win Music;wait 4;show Win Music;click RateUs;click More;click Back;wait 1"),
+			"scene: MainScene\n");
 		var saved = From(run, "pref ");
 		Assert.DoesNotContain("scene: Win", run.Substring(0, run.IndexOf("pref ")));
 		Assert.Contains("pref GameCompleted=int:1\n", saved);
 		var win = From(saved, "scene: Win");
-		Assert.Contains("sound: LoneHarvest", win);
+		Assert.Matches(@"Win Music: [^\n]*volume 0\.[1-9][^\n]*\n[^\n]*sound: LoneHarvest", win);
+		Assert.Matches(@"LoneHarvest\n[^\n]*volume 0\.[1-9]", win);
 		Assert.Equal(2, Count(win, "open URL: https://play.google.com/"));
 		Assert.Contains("scene: Start Menu", win);
 	}
