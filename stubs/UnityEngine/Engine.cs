@@ -113,7 +113,7 @@ namespace UnityEngine
 			foreach (var g in objects.Skip(first).Where(g => !g.transform.parent).ToList()) Awaken(g);
 		}
 
-		public static void LoadLevel(string scene, AsyncOperation op) { levelToLoad = scene; loading = op; }
+		internal static void LoadLevel(string scene, AsyncOperation op) { levelToLoad = scene; loading = op; }
 
 		/// <summary>Plays the frames of that many seconds of real time.</summary>
 		public static void Wait(float seconds)
