@@ -22,7 +22,7 @@ static class Program
 			line = line.Split('#')[0].Trim();
 			if (line.Length == 0) continue;
 			try { Run(line.Split(' ')[0], line.Substring(line.Split(' ')[0].Length).Trim()); }
-			catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) { Engine.Print("error: " + line); }
+			catch (Exception) { Engine.Print("error: " + line); }
 		}
 	}
 

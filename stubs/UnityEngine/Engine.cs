@@ -185,8 +185,8 @@ namespace UnityEngine
 					bool now = Vector3.Distance(cc.transform.position, t.transform.position) < cc.Radius + t.Radius;
 					if (!now) { touching.Remove((cc, t)); continue; }
 					if (!touching.Add((cc, t))) continue;
-					foreach (var b in cc.go.components.OfType<MonoBehaviour>().ToList()) b.Send("OnTriggerEnter", t);
-					foreach (var b in t.go.components.OfType<MonoBehaviour>().ToList()) b.Send("OnTriggerEnter", cc);
+					foreach (var b in cc.go.components.OfType<MonoBehaviour>().Where(b => b.enabled).ToList()) b.Send("OnTriggerEnter", t);
+					foreach (var b in t.go.components.OfType<MonoBehaviour>().Where(b => b.enabled).ToList()) b.Send("OnTriggerEnter", cc);
 				}
 		}
 
