@@ -50,9 +50,9 @@ static class Program
 				break;
 			case "hold": Input.Set("mouse 0", true); Press(float.Parse(args, Inv)); break;
 			case "key":
-				var key = words.Length > 1 && float.TryParse(words[^1], NumberStyles.Float, Inv, out var s) ? string.Join(" ", words[..^1]) : args;
-				Input.Set(key, true);
-				Press(key == args ? 0 : float.Parse(words[^1], Inv), key);
+				float seconds = 0;
+				var key = words.Length > 1 && float.TryParse(words[^1], NumberStyles.Float, Inv, out seconds) ? string.Join(" ", words[..^1]) : args;
+				Press(seconds, key);
 				break;
 			case "walk": Player().position = Named(args).position; Engine.Frame(); break;
 			case "face":

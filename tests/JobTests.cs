@@ -335,11 +335,7 @@ public class JobTests
 	[Fact]
 	public void J20_TheAtmosphereAndTheSceneEffects()
 	{
-		var output = Play.InProcess();
-		PlayerPrefs.SetFloat("Brightness", 1);
-		PlayerPrefs.SetInt("PlayIntro", 0);
-		Engine.Start("MainScene");
-		Engine.Wait(0.5f);
+		var output = Play.InMainScene(brightness: 1);
 		var atmosphere = GameObject.Find("Atmoshpere").GetComponent<Atmoshpere>();
 		var player = GameObject.FindWithTag("Player").transform;
 		var moon = GameObject.Find("Moon").transform;

@@ -48,10 +48,11 @@ static class Play
 
 	/// <summary>The main scene half a second in, as Try Again starts it (the opening skipped) unless
 	/// the intro is asked for.</summary>
-	public static StringWriter InMainScene(int seed = 1, bool pc = true, bool intro = false)
+	public static StringWriter InMainScene(int seed = 1, bool pc = true, bool intro = false, float brightness = 0)
 	{
 		var output = InProcess(seed: seed);
 		PlayerPrefs.SetInt("PlayIntro", intro ? 1 : 0);
+		PlayerPrefs.SetFloat("Brightness", brightness);
 		Engine.Start("MainScene");
 		GameObject.Find("Game").GetComponent<Game>().isPC = pc;
 		Engine.Wait(0.5f);

@@ -234,7 +234,7 @@ namespace UnityEngine
 
 		public static bool GetKey(string name) => held.Contains(name);
 		public static bool GetKeyDown(string name) => held.Contains(name) && !before.Contains(name);
-		public static bool GetKeyUp(string name) => !held.Contains(name) && before.Contains(name);
+		static bool GetKeyUp(string name) => !held.Contains(name) && before.Contains(name);
 		public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString().ToLowerInvariant());
 		public static bool GetMouseButton(int b) => GetKey("mouse " + b);
 		public static bool GetMouseButtonDown(int b) => GetKeyDown("mouse " + b);

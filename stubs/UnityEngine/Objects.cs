@@ -65,7 +65,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool active = true, keep, asset;
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
+		internal int layer;
 		public Transform transform { get; }
 
 		public GameObject(string name)
@@ -245,7 +245,7 @@ namespace UnityEngine
 
 	public sealed class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get; internal set; }
+		internal bool isDone;
 	}
 
 	public sealed class Coroutine : YieldInstruction
