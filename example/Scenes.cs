@@ -166,7 +166,6 @@ public static class Scenes
 
 		// The player, its camera and eyelids.
 		var player = Make("Timmy", -19, 0, -10, null, "Player");
-		player.transform.rotation = Quaternion.Euler(0, 90, 0);
 		player.Add<CharacterController>();
 		var anim = player.Add<Animator>(a => a.enabled = false);
 		player.Add<Run>(r => r.enabled = false);
@@ -190,6 +189,8 @@ public static class Scenes
 		candleLight.Add<Light>();
 		var candle = candleLight.Add<CandleLight>(c => c.Mask = 1 << Walls);
 		candleLight.SetActive(false);
+		// Turned once the camera is under it, so the camera looks where Timmy faces.
+		player.transform.rotation = Quaternion.Euler(0, 90, 0);
 		var storm = Make("Dust Storm", -18.83f, 0.193f, -2.67f);
 		storm.Add<FollowXZ>(f => { f.Player = player.transform; f.enabled = false; });
 		storm.SetActive(false);
@@ -350,6 +351,7 @@ public static class Scenes
 		cam.gameObject.Add<WinMenu>(w =>
 		{
 			w.Source = Source("Win Music", cam.transform, 60, true);
+			w.Source.playOnAwake = true;
 			w.LoneHarvest = new AudioClip("LoneHarvest", 120);
 			w.SkyNight = new Color(0.02f, 0.02f, 0.05f);
 			w.SkyDay = new Color(0.5f, 0.6f, 0.8f);

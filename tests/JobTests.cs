@@ -62,8 +62,9 @@ public class JobTests
 	[Fact]
 	public void J3_OptionsAreChosenSavedAndKept()
 	{
+		var prefs = Play.NewPrefs();
 		var run = Play.Run("click Options;wait 1;show OptionsButtons;click QualityUp;click QualityUp;show MotionBlur Cross;click QualityDown;"
-			+ "click AO;drag BrightnessSlider 20;click Back;wait 1;show AO Cross;prefs");
+			+ "click AO;drag BrightnessSlider 20;click Back;wait 1;show AO Cross;prefs", prefs);
 		Assert.Contains("OptionsButtons: active True, position (0.", run);
 		Assert.Contains("Quality : Beautiful", run);
 		Assert.Contains("MotionBlur Cross: active True", run);
@@ -73,6 +74,9 @@ public class JobTests
 		Assert.Contains("pref Quality=int:3", reloaded);
 		Assert.Contains("pref AO=int:0", reloaded);
 		Assert.Contains("pref Brightness=float:0.78125", reloaded);
+		var next = Play.Run("prefs", prefs);
+		Assert.Contains("Quality : Good", next);
+		Assert.Contains("pref Quality=int:3", next);
 	}
 
 	[Fact]
@@ -82,7 +86,7 @@ public class JobTests
 		Assert.Contains("log: AdmobAdListener - OnAdShown() Fired.", loading);
 		Assert.Contains("label: Loading . . .", loading);
 		Assert.Contains("label: Tip: ", loading);
-		Assert.Contains("scene: MainScene\n", loading);
+		Assert.Contains("log: Java: ad hidden", From(loading, "scene: MainScene\n"));
 	}
 
 	[Fact]
@@ -91,10 +95,13 @@ public class JobTests
 		var played = Play.Run(Play.ToGame + "wait 20;show Eyelid Top;walk CandleTrigger;show Candle Light");
 		foreach (var caption in new[] { "The Great Plague of London", "31 October", "1666", "\"It is so dark... I need my candle...\"", "Grab the candle from your little shelf" })
 			Assert.Contains(caption, played);
-		Assert.Contains("Eyelid Top: active True, position (-19.00, 2.00", played);
+		Assert.Contains("Eyelid Top: active True, position (-18.70, 2.00", played);
 		Assert.Contains("Candle Light: active True", played);
 
-		var skipped = From(Play.Run(Play.ToGame + "wait 2;hold 0;show Timmy;wait 0.2;walk CandleTrigger;wait 10"), "sound: CuttingFlesh");
+		var again = From(From(Play.Run(Outside + "key escape;button Main Menu;wait 1;click Start;wait 3.2;hold 0;show Timmy;wait 0.2;walk CandleTrigger;wait 10"),
+			"button: Main Menu"), "scene: MainScene\n");
+		Assert.DoesNotContain("label: 0/", again);
+		var skipped = From(again, "sound: CuttingFlesh");
 		Assert.Contains("Timmy: active True, position (-19.00, 0.00, -7.00)", skipped);
 		Assert.DoesNotContain("31 October", skipped);
 		Assert.DoesNotContain("1666", skipped);
@@ -105,13 +112,15 @@ public class JobTests
 	public void J6_TheCandleIsTakenBurnsDownAndIsRelitByAPumpkin()
 	{
 		var run = Play.Run(AfterIntro + "walk CandleTrigger;show Candle;show Candle Light;walk Safety;wait 8;walk ChurchExited;wait 10;show Candle Light;"
-			+ "walk Pumpkins;hold 3.5;show Candle Light");
+			+ "walk Pumpkins;hold 3.5;show Candle Light;wait 8");
 		Assert.Contains("Candle: active False", run);
 		var lit = From(run, "Candle Light:");
 		Assert.Contains("light True", lit.Split('\n')[0]);
 		var blown = From(lit, "sound: BlowCandle");
 		Assert.Contains("light False", From(blown, "Candle Light:").Split('\n')[0]);
-		Assert.Contains("light True", From(From(blown, "Collected Pumpkins"), "Candle Light:"));
+		var relit = From(From(blown, "Collected Pumpkins"), "Candle Light:");
+		Assert.Contains("light True", relit);
+		Assert.Contains("sound: BlowCandle", relit);
 	}
 
 	[Fact]
@@ -181,12 +190,12 @@ public class JobTests
 		foreach (var cell in cells.Where(c => c))
 			Assert.Equal(Vector3.Distance(cell.transform.position, player.position) <= 70, cell.activeSelf);
 		var gatePosition = spawner.Fences.Single(f => f.GetComponent<GateScript>()).transform.position;
-		foreach (var sign in regular.Where(r => r.gameObject.activeSelf && r.Sign).Select(r => r.Sign.transform))
+		foreach (var sign in regular.Where(r => r.Sign).Select(r => r.Sign.transform))
 		{
 			var to = gatePosition - sign.position;
 			Assert.True(Vector3.Dot(sign.right, new Vector3(to.x, 0, to.z).normalized) > 0.99f);
 		}
-		foreach (var note in Spawner.AllNotes.Where(n => n.material != null))
+		foreach (var note in Spawner.AllNotes)
 		{
 			var distance = Vector3.Distance(note.transform.position, Spawner.SpawnedTimmysGrave.position);
 			Assert.Equal(distance < 70 ? "Near" : distance < 128 ? "Close" : distance < 200 ? "Far" : "Farthest", note.material.name);
@@ -209,7 +218,7 @@ public class JobTests
 	[Fact]
 	public void J11_TheDoctorHauntsByWeightedPatterns()
 	{
-		var run = From(Play.Run(MeetDoctor + "wait 400", seed: 3), "animator Doctor: Scripted_Run");
+		var run = From(Play.Run(MeetDoctor + "wait 400"), "animator Doctor: Scripted_Run");
 		foreach (var seen in new[] { "animator Doctor: Idle", "sound: JumpScareSound", "texture: Scare", "sound: BlowCandle",
 			"animator Doctor: Run", "sound: TensionSound", "texture: Red Splash", "sound: Lose Music", "scene: Lost" })
 			Assert.Contains(seen, run);
@@ -218,7 +227,7 @@ public class JobTests
 	[Fact]
 	public void J12_LosingThenTryAgainOrBack()
 	{
-		var run = Play.Run(Outside + "walk Pumpkins;hold 3.5;wait 300;click Try Again;wait 3;walk Safety;wait 300;click Back;wait 1", seed: 3);
+		var run = Play.Run(Outside + "walk Pumpkins;hold 3.5;wait 300;click Try Again;wait 3;walk Safety;wait 8;walk ChurchExited;wait 300;click Back;wait 1", seed: 2);
 		var lost = From(run, "sound: Lose Music");
 		foreach (var seen in new[] { "sound: SliceSound", "label: Sleep tight, Timothy", "label: 1656 - 1666", "label: Total Pumpkins Collected : 3",
 			"scene: Lost", "text PumpkinsText: Pumpkins : 3", "text BestText: Best : 3", "OnPresentScreenInterstitial() Fired." })
@@ -232,6 +241,14 @@ public class JobTests
 		var back = From(again, "sound: Lose Music");
 		Assert.Contains("text BestText: Best : 3", back);
 		Assert.Contains("scene: Start Menu", back);
+
+		Play.InMainScene();
+		var eyelid = GameObject.Find("Eyelid Top").transform;
+		Game.ThisGame.StartCoroutine(Game.ThisGame.Lose());
+		Engine.Wait(0.1f);
+		Assert.InRange(eyelid.localPosition.y, 0.1f, 0.45f);
+		Engine.Wait(0.2f);
+		Assert.InRange(eyelid.localPosition.y, 0.05f, 0.06f);
 	}
 
 	[Fact]
@@ -283,6 +300,7 @@ public class JobTests
 		Assert.DoesNotContain("scene: Win", run.Substring(0, run.IndexOf("pref ")));
 		Assert.Contains("pref GameCompleted=int:1\n", saved);
 		var win = From(saved, "scene: Win");
+		Assert.StartsWith("scene: Win\nsound: Win Music\n", win);
 		Assert.Matches(@"Win Music: [^\n]*volume 0\.[1-9][^\n]*\n[^\n]*sound: LoneHarvest", win);
 		Assert.Matches(@"LoneHarvest\n[^\n]*volume 0\.[1-9]", win);
 		Assert.Equal(2, Count(win, "open URL: https://play.google.com/"));
@@ -352,8 +370,9 @@ public class JobTests
 
 		Assert.True(Vector3.Dot(GameObject.Find("Bilboard").transform.forward, (player.position - GameObject.Find("Bilboard").transform.position).normalized) > 0.99f);
 		Assert.InRange(GameObject.Find("ScaleInterpolationY").transform.localScale.y, 0.21f, 0.23f);
-		var swing = GameObject.Find("Swing").transform.localEulerAngles.z;
-		Assert.True(swing <= 15.01f || swing >= 344.99f);
+		var swing = GameObject.Find("Swing").transform.localEulerAngles;
+		Assert.Equal(296.7f, swing.y, 1);
+		Assert.True(swing.z <= 15.01f || swing.z >= 344.99f);
 		Assert.Null(GameObject.Find("Fog Cards"));
 		Assert.Equal(0, Terrain.activeTerrain.detailObjectDensity);
 		Assert.Same(player, GameObject.Find("Breath").transform.parent);
@@ -361,7 +380,7 @@ public class JobTests
 		Assert.Contains("sound: Church Bell", output.ToString());
 		Assert.Equal(3100, GameObject.Find("Stained Glass").GetComponent<ClipOrder>().Mat.renderQueue);
 		Assert.Null(GameObject.Find("FastMaterials").GetComponent<FastMaterials>());
-		Assert.InRange(GameObject.Find("Altar Candle").GetComponent<Light>().intensity, 0.9f, 1.1f);
+		Assert.InRange(GameObject.Find("Altar Candle").GetComponent<Light>().range, 14, 16);
 	}
 
 	[Fact]

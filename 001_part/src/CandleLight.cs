@@ -141,7 +141,9 @@ public class CandleLight : MonoBehaviour
 		{ 
 			// Lighting fades in over two seconds at 0.5 per second from Dim 0.
 			Dim = Util.Max(Dim + Time.deltaTime*0.5F, 1);
-			yield return null;
+			// Ends at full strength before FixedUpdate can burn it below 1 again.
+			if(Dim < 1)
+				yield return null;
 		}
 		
 		Doctor.PatternDurations[0] = 20;

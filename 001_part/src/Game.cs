@@ -61,6 +61,8 @@ public class Game : MonoBehaviour
         CandleLight.HaveCandle = false;
         CandleLight.CandleOn = false;
 
+        Timmy.Stage = 0;
+
         Game.ThisGame = this;
         TimmyScript = (Timmy)GameObject.FindWithTag("Player").GetComponent(typeof(Timmy));
     }
@@ -149,7 +151,7 @@ public class Game : MonoBehaviour
         // Moves the eyelids from open to closed over 0.25 seconds, smoothed at both ends.
         while (t < HalfBlink)
         {
-            Interp = Util.Min(t / HalfBlink, 1);
+            Interp = Util.Max(t / HalfBlink, 1);
 
             {
                 float x = Mathf.Lerp(TS.EyelidsPos[0], TS.EyelidsPos[1], TS.Smooth(Interp));

@@ -31,10 +31,13 @@ public class MainSceneLoading : MonoBehaviour
         AdmobAd.Instance().ShowBannerAd();
         Style.fontSize = (int) (80f * ((float) Screen.width / 1280f));
         StartCoroutine(Loading());
+        // Lives through the load it waits for, then goes once the banner is hidden.
+        DontDestroyOnLoad(gameObject);
         AsyncOperation asyncOperation = Application.LoadLevelAsync("MainScene");
         // The banner stays up until the scene finishes loading.
         yield return (object) asyncOperation;
         AdmobAd.Instance().HideBannerAd();
+        Destroy(gameObject);
     }
 
     public virtual IEnumerator Loading()

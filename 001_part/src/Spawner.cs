@@ -164,6 +164,8 @@ public class Spawner : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator Optimizer()
 	{
+		// Every cell starts, and each ClueNote waits its three frames, before the first sweep.
+		for (int f = 0; f < 4; f++) yield return null;
 		while (true)
 		{
 			float dist = 0f;

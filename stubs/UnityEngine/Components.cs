@@ -140,7 +140,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public bool loop;
+		public bool loop, playOnAwake;
 		double end = -1;
 		public bool isPlaying => end >= 0 && (loop || Engine.time < end);
 
@@ -152,6 +152,7 @@ namespace UnityEngine
 		}
 
 		public void Stop() => end = -1;
+		void Awake() { if (playOnAwake) Play(); }
 	}
 
 	public class AudioListener : Behaviour

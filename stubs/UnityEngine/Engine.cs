@@ -316,12 +316,12 @@ namespace UnityEngine
 		public static void DeleteAll() => File.Delete(Path);
 	}
 
+	/// <summary>The active level is kept between launches in the PlayerPrefs file; 2 until one is set.</summary>
 	public static class QualitySettings
 	{
-		static int level = 2;
 		public static string[] names => new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-		public static int GetQualityLevel() => level;
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) => level = index;
+		public static int GetQualityLevel() => PlayerPrefs.GetInt("UnityGraphicsQuality", 2);
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) => PlayerPrefs.SetInt("UnityGraphicsQuality", index);
 	}
 
 	public static class RenderSettings
