@@ -147,7 +147,6 @@ public class RuleTests
 	public void Candle_BlowsOutOnlyBelowHalf()
 	{
 		var output = Play.InMainScene();
-		Timmy.Stage = 1;
 		GameObject.FindWithTag("Player").transform.position = GameObject.Find("CandleTrigger").transform.position;
 		Engine.Wait(0.1f);
 		var candle = Find<CandleLight>("Candle Light");
