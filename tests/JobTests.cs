@@ -106,6 +106,10 @@ public class JobTests
 		Assert.DoesNotContain("31 October", skipped);
 		Assert.DoesNotContain("1666", skipped);
 		Assert.DoesNotContain("Grab the candle", skipped);
+
+		Play.InMainScene();
+		var waiting = typeof(Timmy).GetField("GeneratingWorldBullshit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		Assert.False((bool)waiting.GetValue(GameObject.FindWithTag("Player").GetComponent<Timmy>()));
 	}
 
 	[Fact]

@@ -559,7 +559,7 @@ public class Doctor : MonoBehaviour
 				{
 					Vector3 TempDir = DirToDoctor;
 					TempDir.y = 0;
-					transform.position = DoctorCameraTR.position + DirToDoctor* 3f - PlayerHeight + new Vector3 (0, -0.55f);
+					transform.position = DoctorCameraTR.position + TempDir* 3f - PlayerHeight + new Vector3 (0, -0.55f);
 					TensionT += 0.2f;
 					JumpedHalf = true;
 				}

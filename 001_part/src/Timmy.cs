@@ -62,13 +62,13 @@ public class Timmy : MonoBehaviour{
 			SpawnRotation = O.transform.rotation;
 		}			
 
+		GeneratingWorldBullshit = true;
 		StartCoroutine(GrabCandleStartup());
         if (Game.SkipCutscene == 0)
             StartCoroutine("ScriptedStart");
         else if (Game.SkipCutscene == 1)
             StartCoroutine(SkipScriptedStart());
 
-		GeneratingWorldBullshit = true;
 		Install.GenerateWorldBullshit();
 		// Start waits here until ScriptedStart or SkipScriptedStart clears this flag.
 		while(GeneratingWorldBullshit)
