@@ -7,14 +7,8 @@ public class ClipOrder : MonoBehaviour
     public int renderQueue;
     public Material Mat;
 
-    public ClipOrder() { }
-
     /// <summary>
     /// Reapplied every frame, so renderQueue changes take effect while playing.
     /// </summary>
     public virtual void Update() => Mat.renderQueue = renderQueue;
-
-	public virtual void Main()
-    {
-    }
 }

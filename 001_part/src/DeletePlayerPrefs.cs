@@ -4,14 +4,8 @@ using UnityEngine;
 [Serializable]
 public class DeletePlayerPrefs : MonoBehaviour
 {
-    public DeletePlayerPrefs() { }
-
     /// <summary>
     /// Wipes every saved key, including Quality, SensX and SensY, which other components read.
     /// </summary>
     public virtual void Start() => PlayerPrefs.DeleteAll();
-
-	public virtual void Main()
-    {
-    }
 }

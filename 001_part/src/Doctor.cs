@@ -679,6 +679,4 @@ public class Doctor : MonoBehaviour
 		var planes = GeometryUtility.CalculateFrustumPlanes(camera);
 		return GeometryUtility.TestPlanesAABB(planes, renderer.bounds);
 	}
-
-	public virtual void Main(){}
 }

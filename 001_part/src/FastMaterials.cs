@@ -7,14 +7,8 @@ public class FastMaterials : MonoBehaviour
 	public Material FastMaterial;
 	public bool Exception;
 
-    public FastMaterials() { }
-
 	/// <summary>
 	/// Removes only this component on start. The GameObject stays.
 	/// </summary>
 	public virtual void Start() => Destroy(this);
-
-    public virtual void Main()
-    {
-    }
 }

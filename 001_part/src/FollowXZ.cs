@@ -6,8 +6,6 @@ public class FollowXZ : MonoBehaviour
 {
     public Transform Player;
 
-    public FollowXZ() { }
-
 	/// <summary>
 	/// Follows the player's x and z every physics step and keeps its own height.
 	/// </summary>
@@ -20,8 +18,4 @@ public class FollowXZ : MonoBehaviour
 		pos.z = Player.position.z;
 		transform.position = pos;
 	}
-
-	public virtual void Main()
-    {
-    }
 }

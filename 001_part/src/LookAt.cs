@@ -4,8 +4,6 @@ using System;
 [Serializable]
 public class LookAt : MonoBehaviour
 {
-    public LookAt() { }
-
     public virtual void Start()
     {
         Transform Gate = GameObject.FindGameObjectWithTag("Gate").transform;
@@ -16,9 +14,5 @@ public class LookAt : MonoBehaviour
         // The -90° yaw makes local +X, not +Z, point at the gate.
         rot *= Quaternion.Euler(0, -90, 0);
         transform.rotation = rot;
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -18,8 +18,6 @@ public class MainSceneLoading : MonoBehaviour
     public GUIStyle Style;
     public Color[] StyleColors;
 
-    public MainSceneLoading() { }
-
     public virtual IEnumerator Start()
     {
         // Font size scales with screen width from 80 at 1280 px: 1920 px gives 120, and tips use
@@ -64,9 +62,5 @@ public class MainSceneLoading : MonoBehaviour
         Style.normal.textColor = StyleColors[1];
         Style.fontSize = (int) ((double) baseCharacterSize * 0.5);
         GUI.Label(NGUI.CenterRes(new Rect(TipOffset, 350f, 100f, 100f)), Tip, Style);
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -7,8 +7,6 @@ public class Moon : MonoBehaviour
 	public Transform Player;
 	private Vector3 Diff;
 
-	public Moon() { }
-
 	public virtual void Start()
 	{
 		Vector3 startPos = new Vector3(Player.position.x, transform.position.y, Player.position.z);
@@ -31,8 +29,4 @@ public class Moon : MonoBehaviour
 		pos.z = Player.position.z + Diff.z;
 		transform.position = pos;
     }
-
-	public virtual void Main()
-	{
-	}
 }

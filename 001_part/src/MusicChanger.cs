@@ -13,8 +13,6 @@ public class MusicChanger : MonoBehaviour
     public int CurrentTrack;
     public bool inGame;
 
-    public MusicChanger() { }
-
     public virtual void Start()
     {
 		// Tracks, TracksTimeouts and TracksVolumes are parallel arrays. Tracks must be non-empty
@@ -54,8 +52,4 @@ public class MusicChanger : MonoBehaviour
 			else yield return (object) new WaitForSeconds(10);
         }
     }
-
-	public virtual void Main()
-	{
-	}
 }

@@ -8,8 +8,6 @@ public class PlaySoundAndDestroy : MonoBehaviour
     public float Delay = 0.0f;
     public float Duration = 0.0f;
 
-    public PlaySoundAndDestroy() { }
-
     public virtual IEnumerator Start()
     {
         // Needs an AudioSource on this object. The whole object is destroyed Delay + Duration
@@ -18,9 +16,5 @@ public class PlaySoundAndDestroy : MonoBehaviour
         audio.Play();
         yield return (object)new WaitForSeconds(Duration);
         Destroy(this.gameObject);
-    }
-
-    public virtual void Main()
-    {
     }
 }

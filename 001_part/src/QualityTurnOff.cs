@@ -4,8 +4,6 @@ using UnityEngine;
 [Serializable]
 public class QualityTurnOff : MonoBehaviour
 {
-	public QualityTurnOff() { }
-
 	public virtual void Start()
 	{
 		// Quality 0, which is also what an unset key reads as, hides the object. Any other value
@@ -15,8 +13,4 @@ public class QualityTurnOff : MonoBehaviour
 		gameObject.SetActive(false);
 		Destroy(this);
 	}
-
-	public virtual void Main()
-    {
-    }
 }

@@ -9,8 +9,6 @@ public class Randomizer : MonoBehaviour
 	public GameObject Graves;
 	public GameObject Sign;
 
-	public Randomizer() { }
-
 	public virtual void Start()
 	{
 		// Each assigned piece is removed on its own roll: tree 30%, pumpkins 40%, graves 20%, sign
@@ -19,9 +17,5 @@ public class Randomizer : MonoBehaviour
 		if ((bool)(UnityEngine.Object)Pumpkins && UnityEngine.Random.value < 0.4f) Destroy(Pumpkins);
 		if ((bool)(UnityEngine.Object)Graves && UnityEngine.Random.value < 0.2f) Destroy(Graves);
 		if ((bool)(UnityEngine.Object)Sign && UnityEngine.Random.value < 0.333f) Destroy(Sign);
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -9,8 +9,6 @@ public class Sensivity : MonoBehaviour
 	/// </summary>
 	public MouseLook[] M;
 
-    public Sensivity() { }
-
     public virtual void Start()
     {
         // Saved values load unclamped. Only the key steps clamp to 0.5..10.
@@ -32,8 +30,4 @@ public class Sensivity : MonoBehaviour
 		PlayerPrefs.SetFloat("SensX", M[0].sensitivityX);
 		PlayerPrefs.SetFloat("SensY", M[1].sensitivityY);
 	}
-
-    public virtual void Main()
-    {
-    }
 }

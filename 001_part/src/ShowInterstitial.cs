@@ -5,9 +5,7 @@ using UnityEngine;
 [Serializable]
 public class ShowInterstitial : MonoBehaviour
 {
-    public bool ShowAd;
-
-    public ShowInterstitial() { ShowAd = true; }
+    public bool ShowAd = true;
 
     public virtual IEnumerator Start()
     {
@@ -22,9 +20,5 @@ public class ShowInterstitial : MonoBehaviour
             yield return (object) new WaitForSeconds(3f);
             AdmobAd.Instance().LoadInterstitialAd(true);
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -4,8 +4,6 @@ using UnityEngine;
 [Serializable]
 public class Sounds_Follow : MonoBehaviour
 {
-    public Sounds_Follow() { }
-
     public virtual void Start()
     {
         Transform tMain = GameObject.FindWithTag("Player").transform;
@@ -13,9 +11,5 @@ public class Sounds_Follow : MonoBehaviour
         transform.position = tMain.position;
         transform.parent = tMain;
         Destroy(this);
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -34,8 +34,6 @@ public class Spawner : MonoBehaviour
 
 	private int FenceCount;
 
-	public Spawner() { }
-
 	public virtual void Start()
 	{
 		Timmy = GameObject.FindWithTag("Player").transform;
@@ -192,9 +190,5 @@ public class Spawner : MonoBehaviour
 			}
 			yield return 8;
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

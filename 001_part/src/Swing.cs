@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class Swing : MonoBehaviour
 {
-    public float rotateSpeed;
+    public float rotateSpeed = 50f;
 
     public Transform Anchor1;
     public Transform Anchor2;
@@ -13,8 +13,6 @@ public class Swing : MonoBehaviour
 
     public LineRenderer rope1;
     public LineRenderer rope2;
-
-    public Swing() { rotateSpeed = 50f; }
 
     public Transform Player;
 

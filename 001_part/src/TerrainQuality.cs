@@ -4,8 +4,6 @@ using UnityEngine;
 [Serializable]
 public class TerrainQuality : MonoBehaviour
 {
-    public TerrainQuality() { }
-
 	public virtual void Start()
 	{
 		// 0 or unset gives no detail objects, 1 gives half, and anything else gives full.
@@ -15,8 +13,4 @@ public class TerrainQuality : MonoBehaviour
 		else Terrain.activeTerrain.detailObjectDensity = 1;
 		Destroy(this);
 	}
-
-    public virtual void Main()
-    {
-    }
 }

@@ -6,8 +6,6 @@ public class ToggleFullScreen : MonoBehaviour
 {
     public bool fullScreen;
 
-    public ToggleFullScreen() { }
-
 	/// <summary>
 	/// Screen is read only here. Afterwards the flag follows only this script's own toggles.
 	/// </summary>
@@ -32,8 +30,4 @@ public class ToggleFullScreen : MonoBehaviour
 			}
 		}
 	}
-
-    public virtual void Main()
-    {
-    }
 }

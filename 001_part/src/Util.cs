@@ -4,8 +4,6 @@ using UnityEngine;
 [Serializable]
 public class Util : MonoBehaviour
 {
-	public Util() { }
-
 	/// <summary>
 	/// Returns x, never below a.
 	/// </summary>
@@ -28,8 +26,4 @@ public class Util : MonoBehaviour
 	/// Smoothstep on 0..1: 0.25 gives 0.15625 and 0.5 gives 0.5.
 	/// </summary>
 	public static float Smooth(float x) => (3f * x * x) - (2f * x * x * x);
-
-	public virtual void Main()
-	{
-	}
 }
