@@ -22,18 +22,18 @@ public class MainSceneLoading : MonoBehaviour
     {
         // Font size scales with screen width from 80 at 1280 px: 1920 px gives 120, and tips use
         // half of that.
-        baseCharacterSize = 80f * ((float) Screen.width / 1280f);
+        baseCharacterSize = 80f * (Screen.width / 1280f);
         int TipIndex = UnityEngine.Random.Range(0, Tips.Length);
         Tip = Tips[TipIndex];
         TipOffset = TipOffsets[TipIndex];
         AdmobAd.Instance().ShowBannerAd();
-        Style.fontSize = (int) (80f * ((float) Screen.width / 1280f));
+        Style.fontSize = (int) baseCharacterSize;
         StartCoroutine(Loading());
         // Lives through the load it waits for, then goes once the banner is hidden.
         DontDestroyOnLoad(gameObject);
         AsyncOperation asyncOperation = Application.LoadLevelAsync("MainScene");
         // The banner stays up until the scene finishes loading.
-        yield return (object) asyncOperation;
+        yield return asyncOperation;
         AdmobAd.Instance().HideBannerAd();
         Destroy(gameObject);
     }
@@ -43,13 +43,13 @@ public class MainSceneLoading : MonoBehaviour
         // Cycles every 4 s. The first second shows the initial full text.
         while (true)
         {
-            yield return (object) new WaitForSeconds(1f);
+            yield return new WaitForSeconds(1f);
             LoadingText = "Loading";
-            yield return (object) new WaitForSeconds(1f);
+            yield return new WaitForSeconds(1f);
             LoadingText = "Loading .";
-            yield return (object) new WaitForSeconds(1f);
+            yield return new WaitForSeconds(1f);
             LoadingText = "Loading . .";
-            yield return (object) new WaitForSeconds(1f);
+            yield return new WaitForSeconds(1f);
             LoadingText = "Loading . . .";
         }
     }
@@ -60,7 +60,7 @@ public class MainSceneLoading : MonoBehaviour
         Style.fontSize = (int) baseCharacterSize;
         GUI.Label(NGUI.CenterRes(new Rect(-64f, 0.0f, 100f, 100f)), LoadingText, Style);
         Style.normal.textColor = StyleColors[1];
-        Style.fontSize = (int) ((double) baseCharacterSize * 0.5);
+        Style.fontSize = (int) (baseCharacterSize * 0.5);
         GUI.Label(NGUI.CenterRes(new Rect(TipOffset, 350f, 100f, 100f)), Tip, Style);
     }
 }

@@ -27,10 +27,10 @@ public class MusicChanger : MonoBehaviour
         {
 			// Advances before playing, so the first track played is the one after the random pick.
 			CurrentTrack = (CurrentTrack + 1) % Tracks.Length;
-			while (!(bool)(UnityEngine.Object) Tracks[CurrentTrack]) CurrentTrack = (CurrentTrack + 1) % Tracks.Length;
+			while (!Tracks[CurrentTrack]) CurrentTrack = (CurrentTrack + 1) % Tracks.Length;
 			float MaxVolume = TracksVolumes[CurrentTrack];
 			Source.clip = Tracks[CurrentTrack];
-			if (inGame) while ((bool) Sounds.MusicInTimeOut) yield return (object)null ;
+			if (inGame) while (Sounds.MusicInTimeOut) yield return null;
 			Source.Play();
 			Source.volume = MaxVolume;
             float t = 0.0f;
@@ -39,17 +39,17 @@ public class MusicChanger : MonoBehaviour
             while (t < TimeOut)
             {
                 t += Time.deltaTime;
-                yield return (object)null;
+                yield return null;
             }
 			while (Source.volume > 0) {
 				// Fades at 0.25 per second, so a volume of 1 takes 4 s. Util.Min keeps it from
 				// dropping below 0.
 				Source.volume = Util.Min(Source.volume - Time.deltaTime * 0.25f, 0);
-				yield return (object)null;
+				yield return null;
 			}
 			// The silence before the next track is 30 s in game and 10 s elsewhere.
-			if (inGame) yield return (object) new WaitForSeconds(30);
-			else yield return (object) new WaitForSeconds(10);
+			if (inGame) yield return new WaitForSeconds(30);
+			else yield return new WaitForSeconds(10);
         }
     }
 }

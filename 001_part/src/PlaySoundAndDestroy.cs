@@ -12,9 +12,9 @@ public class PlaySoundAndDestroy : MonoBehaviour
     {
         // Needs an AudioSource on this object. The whole object is destroyed Delay + Duration
         // seconds after start.
-        yield return (object) new WaitForSeconds(Delay);
+        yield return new WaitForSeconds(Delay);
         audio.Play();
-        yield return (object)new WaitForSeconds(Duration);
+        yield return new WaitForSeconds(Duration);
         Destroy(this.gameObject);
     }
 }

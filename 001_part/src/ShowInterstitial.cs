@@ -11,13 +11,13 @@ public class ShowInterstitial : MonoBehaviour
     {
         // Waits a frame before loading and another before showing, then reloads after 3 s for the
         // next showing.
-        yield return (object) null;
+        yield return null;
         AdmobAd.Instance().LoadInterstitialAd(true);
         if (ShowAd)
         {
-            yield return (object) null;
+            yield return null;
             AdmobAd.Instance().ShowInterstitialAd();
-            yield return (object) new WaitForSeconds(3f);
+            yield return new WaitForSeconds(3f);
             AdmobAd.Instance().LoadInterstitialAd(true);
         }
     }
