@@ -13,8 +13,6 @@ public class FollowXZ : MonoBehaviour
 	{
 		Vector3 pos = transform.position;
 		pos.x = Player.position.x;
-		transform.position = pos;
-		pos = transform.position;
 		pos.z = Player.position.z;
 		transform.position = pos;
 	}

@@ -129,10 +129,8 @@ public class Game : MonoBehaviour
 
         Sounds.Static.Music.Play();
 
-        int N = 0;
-
         // Clears every GUI slot so the lose texts below draw with nothing else on screen.
-        for (; N < NGUI.GUIFunctions.Length; N++) NGUI.GUIFunctions[N] = null;
+        for (int N = 0; N < NGUI.GUIFunctions.Length; N++) NGUI.GUIFunctions[N] = null;
 
         foreach(var C in TS.LookScripts) C.enabled = false;
 
@@ -154,27 +152,19 @@ public class Game : MonoBehaviour
             Interp = Util.Max(t / HalfBlink, 1);
 
             {
-                float x = Mathf.Lerp(TS.EyelidsPos[0], TS.EyelidsPos[1], TS.Smooth(Interp));
+                var Pos = TS.Eyelids[0].localPosition;
 
-                var L = TS.Eyelids[0];
+                Pos.y = Mathf.Lerp(TS.EyelidsPos[0], TS.EyelidsPos[1], TS.Smooth(Interp));
 
-                var Pos = L.localPosition;
-
-                Pos.y = x;
-
-                L.localPosition = Pos;
+                TS.Eyelids[0].localPosition = Pos;
             }
 
             {
-                float z = Mathf.Lerp(TS.EyelidsPos[2], TS.EyelidsPos[3], TS.Smooth(Interp));
+                var Pos = TS.Eyelids[1].localPosition;
 
-                var R = TS.Eyelids[1];
+                Pos.y = Mathf.Lerp(TS.EyelidsPos[2], TS.EyelidsPos[3], TS.Smooth(Interp));
 
-                var Pos = R.localPosition;
-
-                Pos.y = z;
-
-                R.localPosition = Pos;
+                TS.Eyelids[1].localPosition = Pos;
             }
 
             t += Time.deltaTime;

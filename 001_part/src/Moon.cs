@@ -20,12 +20,8 @@ public class Moon : MonoBehaviour
 		transform.rotation = Quaternion.LookRotation(transform.position - Player.position);
 		Vector3 pos = transform.position;
 		pos.x = Player.position.x + Diff.x;
-		transform.position = pos;
-		pos = transform.position;
 		// Sinks 0.01 units per second, while the x and z offset to the player stays fixed.
-		pos.y = transform.position.y - Time.deltaTime * 0.01f;
-		transform.position = pos;
-		pos = transform.position;
+		pos.y -= Time.deltaTime * 0.01f;
 		pos.z = Player.position.z + Diff.z;
 		transform.position = pos;
     }

@@ -8,8 +8,7 @@ public class QualityTurnOff : MonoBehaviour
 	{
 		// Quality 0, which is also what an unset key reads as, hides the object. Any other value
 		// leaves the component in place.
-		int playerPrefsInt = PlayerPrefs.GetInt("Quality");
-		if (playerPrefsInt != 0) return;
+		if (PlayerPrefs.GetInt("Quality") != 0) return;
 		gameObject.SetActive(false);
 		Destroy(this);
 	}

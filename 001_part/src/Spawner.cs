@@ -133,17 +133,17 @@ public class Spawner : MonoBehaviour
 		for (int i = 0; i < FenceCount; i++)
 		{
 			if (Position == 1 && GatePosition == new Vector2(0, i))
-				Fences[FenceCount + i] = ((Transform)Instantiate(GatePrefab, new Vector3(FenceStartPosition.x + FenceSize * i, GatePrefab.position.y, FenceStartPosition.z + 0 - fenceBase),  new Quaternion(0, 1, 0, 0))).gameObject;
+				Fences[FenceCount + i] = ((Transform)Instantiate(GatePrefab, new Vector3(FenceStartPosition.x + FenceSize * i, GatePrefab.position.y, FenceStartPosition.z - fenceBase),  new Quaternion(0, 1, 0, 0))).gameObject;
 			else
-				Fences[FenceCount + i] = ((Transform)Instantiate(FencePrefab, new Vector3(FenceStartPosition.x + FenceSize * i, FenceStartPosition.y, FenceStartPosition.z + 0 - fenceBase), new Quaternion (0, 1, 0, 0))).gameObject;
+				Fences[FenceCount + i] = ((Transform)Instantiate(FencePrefab, new Vector3(FenceStartPosition.x + FenceSize * i, FenceStartPosition.y, FenceStartPosition.z - fenceBase), new Quaternion (0, 1, 0, 0))).gameObject;
 		}
 		Quaternion LeftRotation = Quaternion.Euler(0, -90, 0);
 		for (int i = 0; i < FenceCount; i++)
 		{
 			if (Position == 2 && GatePosition == new Vector2(i, 0))
-				Fences[2 * FenceCount + i] = ((Transform)Instantiate(GatePrefab, new Vector3(FenceStartPosition.x + 0 - fenceBase, GatePrefab.position.y, FenceStartPosition.z + FenceSize * i), LeftRotation)).gameObject;
+				Fences[2 * FenceCount + i] = ((Transform)Instantiate(GatePrefab, new Vector3(FenceStartPosition.x - fenceBase, GatePrefab.position.y, FenceStartPosition.z + FenceSize * i), LeftRotation)).gameObject;
 			else
-				Fences[2 * FenceCount + i] = ((Transform)Instantiate(FencePrefab, new Vector3(FenceStartPosition.x + 0 - fenceBase, FenceStartPosition.y, FenceStartPosition.z + FenceSize * i), LeftRotation)).gameObject;
+				Fences[2 * FenceCount + i] = ((Transform)Instantiate(FencePrefab, new Vector3(FenceStartPosition.x - fenceBase, FenceStartPosition.y, FenceStartPosition.z + FenceSize * i), LeftRotation)).gameObject;
 		}
 		Quaternion RightRotation = Quaternion.Euler(0, 90, 0);
 		for (int i = 0; i < FenceCount; i++)

@@ -490,7 +490,7 @@ public class Timmy : MonoBehaviour{
 		
 		// The slam plays only if the doors travelled more than 25 degrees on this close, about one
 		// second at 25 degrees per second. A brief close right after a reopen stays quiet.
-		if(!(TravelledAngles <=25 ))
+		if(TravelledAngles > 25)
 			if(!Sounds.Static.DoorSlam.isPlaying)
 				Sounds.Static.DoorSlam.Play();
 		
@@ -622,7 +622,7 @@ public class Timmy : MonoBehaviour{
 		Quaternion CInitialRotation = Cam.transform.rotation;
 		
 		for(t = 0;t < 1;){			
-			Interp = t/1;			
+			Interp = t;			
 			
 			transform.rotation = Quaternion.Slerp(PInitialRotation,Quaternion.LookRotation(DoctorTR.position-transform.position),Interp);
 			Cam.transform.rotation = Quaternion.Slerp(CInitialRotation,Quaternion.LookRotation(DoctorTR.position-Cam.transform.position),Interp);
