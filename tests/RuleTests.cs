@@ -10,12 +10,12 @@ public class RuleTests
 	static T Find<T>(string name) where T : Component => Engine.Find(name).GetComponent<T>();
 
 	[Fact]
-	public void Util_MinKeepsAFloorAndMaxACeiling()
+	public void Util_AtLeastKeepsAFloorAndAtMostACeiling()
 	{
-		Assert.Equal(0, Util.Min(-0.5f, 0));
-		Assert.Equal(0.5f, Util.Min(0.5f, 0));
-		Assert.Equal(1, Util.Max(1.5f, 1));
-		Assert.Equal(0.5f, Util.Max(0.5f, 1));
+		Assert.Equal(0, Util.AtLeast(-0.5f, 0));
+		Assert.Equal(0.5f, Util.AtLeast(0.5f, 0));
+		Assert.Equal(1, Util.AtMost(1.5f, 1));
+		Assert.Equal(0.5f, Util.AtMost(0.5f, 1));
 	}
 
 	[Fact]

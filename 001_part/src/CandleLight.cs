@@ -94,7 +94,7 @@ public class CandleLight : MonoBehaviour
 				// The candle only burns down after Timmy.Stage passes 2; eating into Dim by
 				// BurnSpeed per second.
 				if(Timmy.Stage > 2)
-					Dim = Util.Min(Dim - Time.deltaTime*BurnSpeed, 0);
+					Dim = Util.AtLeast(Dim - Time.deltaTime*BurnSpeed, 0);
 				
 				// Each flicker step blends towards a new random target; with FlickerSpeed 15 a new
 				// target is picked about 15 times a second.
@@ -140,7 +140,7 @@ public class CandleLight : MonoBehaviour
 		while(Dim < 1)
 		{ 
 			// Lighting fades in over two seconds at 0.5 per second from Dim 0.
-			Dim = Util.Max(Dim + Time.deltaTime*0.5F, 1);
+			Dim = Util.AtMost(Dim + Time.deltaTime*0.5F, 1);
 			// Ends at full strength before FixedUpdate can burn it below 1 again.
 			if(Dim < 1)
 				yield return null;
@@ -162,7 +162,7 @@ public class CandleLight : MonoBehaviour
 		// Blowing out fades over two seconds before the light component is disabled.
 		while(Dim > 0)
 		{
-			Dim = Util.Min(Dim - Time.deltaTime*0.5F, 0);
+			Dim = Util.AtLeast(Dim - Time.deltaTime*0.5F, 0);
 			yield return null;
 		}
 		

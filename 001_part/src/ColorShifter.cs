@@ -24,13 +24,13 @@ public class ColorShifter : MonoBehaviour {
             // A.
             while (t < 1) {
                 T.color = Color.Lerp(ColorA, ColorB, Util.Smooth(t));
-                t = Util.Max(t + Time.deltaTime * ShiftSpeed, 1);
+                t = Util.AtMost(t + Time.deltaTime * ShiftSpeed, 1);
                 yield return null;
             }
             t = 0;
             while (t < 1) {
                 T.color = Color.Lerp(ColorB, ColorA, Util.Smooth(t));
-                t = Util.Max(t + Time.deltaTime * ShiftSpeed, 1);
+                t = Util.AtMost(t + Time.deltaTime * ShiftSpeed, 1);
                 yield return null;
             }
         }

@@ -516,7 +516,7 @@ public class Doctor : MonoBehaviour
 		InTensionScare = true;
 		StartCoroutine (Candle.TurnOff ());
 		if (Pattern == 3)
-			MaxRange = Util.Min (MaxRange - 3f, 5);
+			MaxRange = Util.AtLeast (MaxRange - 3f, 5);
 		if (Game.PC)
 		{
 			foreach (MouseLook c in TimmyScript.LookScriptsPC)

@@ -149,7 +149,7 @@ public class Game : MonoBehaviour
         // Moves the eyelids from open to closed over 0.25 seconds, smoothed at both ends.
         while (t < HalfBlink)
         {
-            Interp = Util.Max(t / HalfBlink, 1);
+            Interp = Util.AtMost(t / HalfBlink, 1);
 
             {
                 var Pos = TS.Eyelids[0].localPosition;

@@ -42,9 +42,9 @@ public class MusicChanger : MonoBehaviour
                 yield return null;
             }
 			while (Source.volume > 0) {
-				// Fades at 0.25 per second, so a volume of 1 takes 4 s. Util.Min keeps it from
+				// Fades at 0.25 per second, so a volume of 1 takes 4 s. Util.AtLeast keeps it from
 				// dropping below 0.
-				Source.volume = Util.Min(Source.volume - Time.deltaTime * 0.25f, 0);
+				Source.volume = Util.AtLeast(Source.volume - Time.deltaTime * 0.25f, 0);
 				yield return null;
 			}
 			// The silence before the next track is 30 s in game and 10 s elsewhere.

@@ -22,7 +22,7 @@ public class NGUIParent
 	/// </summary>
 	public virtual void Fade(float deltaTime)
 	{
-		t = Util.Max(t + deltaTime, FinalTime);
+		t = Util.AtMost(t + deltaTime, FinalTime);
 		
 		if(t < FadeTime)
 			Interp = t/FadeTime;

@@ -303,7 +303,7 @@ public class StartMenu : MonoBehaviour
 				// The camera eases from AngleMin to AngleMax, pauses 2 seconds, eases back and
 				// pauses again, forever.
 				transform.rotation = Quaternion.Lerp(AngleMinQ, AngleMaxQ, Util.Smooth(CurrentAngle));
-				CurrentAngle = Util.Max(CurrentAngle + Time.deltaTime * RotationSpeed, 1);
+				CurrentAngle = Util.AtMost(CurrentAngle + Time.deltaTime * RotationSpeed, 1);
 				yield return null;
 			}
 			
@@ -314,7 +314,7 @@ public class StartMenu : MonoBehaviour
 			while(CurrentAngle < 1)
 			{
 				transform.rotation = Quaternion.Lerp(AngleMinQ, AngleMaxQ, Util.Smooth(1 - CurrentAngle));
-				CurrentAngle = Util.Max(CurrentAngle + Time.deltaTime * RotationSpeed, 1);
+				CurrentAngle = Util.AtMost(CurrentAngle + Time.deltaTime * RotationSpeed, 1);
 				yield return null;
 			}
 			
@@ -508,7 +508,7 @@ public class StartMenu : MonoBehaviour
 			{
 				StartButtons.position = Vector3.Lerp(Positions[0], Positions[1], Util.Smooth(t));
 				OptionsButtons.position = Vector3.Lerp(Positions[3], Positions[2], Util.Smooth(t));
-				t = Util.Max(t + Time.deltaTime * 2, 1);
+				t = Util.AtMost(t + Time.deltaTime * 2, 1);
 				yield return null;		
 			}	
 			
@@ -521,7 +521,7 @@ public class StartMenu : MonoBehaviour
 			{
 				StartButtons.position = Vector3.Lerp(Positions[1], Positions[0], Util.Smooth(t));
 				OptionsButtons.position = Vector3.Lerp(Positions[2], Positions[3], Util.Smooth(t));
-				t = Util.Max(t + Time.deltaTime * 2, 1);
+				t = Util.AtMost(t + Time.deltaTime * 2, 1);
 				yield return null;		
 			}
 			
@@ -564,7 +564,7 @@ public class StartMenu : MonoBehaviour
 		while(t < 1)
 		{
 			T.localPosition = Vector3.Lerp(Pos0, Pos1, Util.Smooth(t));
-			t = Util.Max(t + Time.deltaTime * WiggleSpeed * 2, 1);
+			t = Util.AtMost(t + Time.deltaTime * WiggleSpeed * 2, 1);
 			yield return null;
 		}
 			
@@ -576,7 +576,7 @@ public class StartMenu : MonoBehaviour
 			while(t < 1)
 			{
 				T.localPosition = Vector3.Lerp(Pos1, Pos2, Util.Smooth(t));
-				t = Util.Max(t + Time.deltaTime * WiggleSpeed, 1);
+				t = Util.AtMost(t + Time.deltaTime * WiggleSpeed, 1);
 				yield return null;
 			}	
 			
@@ -585,7 +585,7 @@ public class StartMenu : MonoBehaviour
 			while(t < 1)
 			{
 				T.localPosition = Vector3.Lerp(Pos2, Pos1, Util.Smooth(t));
-				t = Util.Max(t + Time.deltaTime * WiggleSpeed, 1);
+				t = Util.AtMost(t + Time.deltaTime * WiggleSpeed, 1);
 				yield return null;
 			}		
 		}
@@ -595,7 +595,7 @@ public class StartMenu : MonoBehaviour
 		while(t < 1)
 		{
 			T.localPosition = Vector3.Lerp(Pos1, Pos0, Util.Smooth(t));
-			t = Util.Max(t + Time.deltaTime * WiggleSpeed*2, 1);
+			t = Util.AtMost(t + Time.deltaTime * WiggleSpeed*2, 1);
 			yield return null;
 		}
 		

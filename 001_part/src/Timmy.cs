@@ -179,7 +179,7 @@ public class Timmy : MonoBehaviour{
 				Vec.y = Mathf.Lerp(EyelidsPos[3],EyelidsPos[2],Smooth(Interp));
 				Eyelids[1].localPosition = Vec;
 				
-				t = Util.Max(t + Time.deltaTime,HalfBlink);
+				t = Util.AtMost(t + Time.deltaTime,HalfBlink);
 	
 				yield return null;
 			}	
@@ -249,7 +249,7 @@ public class Timmy : MonoBehaviour{
 					Vec.y = Mathf.Lerp(EyelidsPos[3],EyelidsPos[2],Smooth(Interp));
 					Eyelids[1].localPosition = Vec;
 					
-					t = Util.Max(t + Time.deltaTime,HalfBlink);
+					t = Util.AtMost(t + Time.deltaTime,HalfBlink);
 
 					yield return null;
 				}	
@@ -560,7 +560,7 @@ public class Timmy : MonoBehaviour{
 		
 		while( t < HalfBlink){
 
-			Interp = Util.Max(t/HalfBlink,1);
+			Interp = Util.AtMost(t/HalfBlink,1);
 
 			Vec = Eyelids[0].localPosition;
 			Vec.y = Mathf.Lerp(EyelidsPos[0],EyelidsPos[1],Smooth(Interp));
@@ -577,7 +577,7 @@ public class Timmy : MonoBehaviour{
 		while( t < HalfBlink){
 
 
-			Interp = Util.Max(t/HalfBlink,1);
+			Interp = Util.AtMost(t/HalfBlink,1);
 			
 			Vec = Eyelids[0].localPosition;
 			Vec.y = Mathf.Lerp(EyelidsPos[1],EyelidsPos[0],Smooth(Interp));

@@ -7,7 +7,7 @@ public class Util : MonoBehaviour
 	/// <summary>
 	/// Returns x, never below a.
 	/// </summary>
-	public static float Min(float x, float a)
+	public static float AtLeast(float x, float a)
 	{
 		if (x < a) x = a;
 		return x;
@@ -16,7 +16,7 @@ public class Util : MonoBehaviour
 	/// <summary>
 	/// Returns x, never above a.
 	/// </summary>
-	public static float Max(float x, float a)
+	public static float AtMost(float x, float a)
 	{
 		if (x > a) x = a;
 		return x;

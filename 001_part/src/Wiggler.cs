@@ -27,13 +27,13 @@ public class Wiggler : MonoBehaviour {
             float t = 0;
             while (t < 1) {
                 T.localPosition = Vector3.Lerp(Pos1, Pos2, Util.Smooth(t));
-                t = Util.Max(t + Time.deltaTime * WiggleSpeed, 1);
+                t = Util.AtMost(t + Time.deltaTime * WiggleSpeed, 1);
                 yield return null;
             }
             t = 0;
             while (t < 1) {
                 T.localPosition = Vector3.Lerp(Pos2, Pos1, Util.Smooth(t));
-                t = Util.Max(t + Time.deltaTime * WiggleSpeed, 1);
+                t = Util.AtMost(t + Time.deltaTime * WiggleSpeed, 1);
                 yield return null;
             }
         }

@@ -39,7 +39,7 @@ public class WinMenu : MonoBehaviour
         {
             // At 0.25 per second, a full-volume source takes about 4 seconds to go silent; the
             // floor of 0 ends the loop.
-            Source.volume = Util.Min(Source.volume - Time.deltaTime * 0.25f, 0);
+            Source.volume = Util.AtLeast(Source.volume - Time.deltaTime * 0.25f, 0);
 
             yield return null;
         }
@@ -50,7 +50,7 @@ public class WinMenu : MonoBehaviour
         while (Source.volume < 1.0f)
         {
             // Fades back to full volume over the same 4 seconds, capped at 1 so the loop ends.
-            Source.volume = Util.Max(Source.volume + Time.deltaTime * 0.25f, 1.0f);
+            Source.volume = Util.AtMost(Source.volume + Time.deltaTime * 0.25f, 1.0f);
 
             yield return null;
         }
