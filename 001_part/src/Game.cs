@@ -203,7 +203,7 @@ public class Game : MonoBehaviour
         SavePumpkins();
 
         // Only pausing changes the sleep timeout; resuming sets it back.
-        Screen.sleepTimeout = -2;
+        Screen.sleepTimeout = SleepTimeout.SystemSetting;
 
         foreach(var U in TimmyScript.LookScriptsPC)
             U.enabled = false;
@@ -220,7 +220,7 @@ public class Game : MonoBehaviour
     public virtual void ResumeGame()
     {
         Screen.lockCursor = true;
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         foreach (var U in TimmyScript.LookScriptsPC)
             U.enabled = true;

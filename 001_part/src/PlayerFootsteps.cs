@@ -15,7 +15,7 @@ public class PlayerFootsteps : MonoBehaviour {
 	public virtual void Start()
 	{
 		LastPosition = transform.position;
-		FootstepsType = 0;
+		FootstepsType = BG.FootstepsTypes.Wood;
 		// Checks movement every 0.2 seconds and plays one step for each 1.5 units walked.
 		InvokeRepeating("Footsteps", 0, 0.2F);
 		StartCoroutine(FootstepsScare());
@@ -27,8 +27,8 @@ public class PlayerFootsteps : MonoBehaviour {
 		
 		if(Distance > 1.5F)
 		{
-			// FootstepsType 0 plays wood steps, any other value grass.
-			if(FootstepsType == 0)
+			// Wood plays wood steps, any other value grass.
+			if(FootstepsType == BG.FootstepsTypes.Wood)
 				FootstepsWood.Play();
 			else
 				FootstepsGrass.Play();
