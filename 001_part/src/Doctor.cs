@@ -302,11 +302,10 @@ public class Doctor : MonoBehaviour
 			if (Coolingdown || Pattern != 1 || InJumpScare)
 				yield break;
 			// Find spawn position in front of Timmy
-			Vector3 dir = new Vector3();
 			// The viewport x is either 5 or -4, well outside the 0 to 1 view range. This places
 			// the spawn point off to one side of the spawn camera.
 			Vector3 v3Pos = SpawnCamera.ViewportToWorldPoint (new Vector3(5f - 9 * UnityEngine.Random.Range (0, 2), 0.5f, 10));
-			dir = v3Pos - TimmyTR.position;
+			Vector3 dir = v3Pos - TimmyTR.position;
 			dir.y = 0;
 			dir = dir.normalized;
 			// Check if there is space for spawning between us and the wall. Will never spawn at the end of a corridor this way.
@@ -406,10 +405,9 @@ public class Doctor : MonoBehaviour
 			if (Coolingdown || Pattern != 3)
 				yield break;
 			// Find spawn position in front of Timmy
-			Vector3 dir = new Vector3();
 			// The viewport x is either 1.5 or -0.5, just off either edge of the view.
 			Vector3 v3Pos = SpawnCamera.ViewportToWorldPoint(new Vector3(1.5f - 2 * UnityEngine.Random.Range (0, 2), 0.5f, 10));
-			dir = v3Pos - TimmyTR.position;
+			Vector3 dir = v3Pos - TimmyTR.position;
 			dir.y = 0;
 			dir = dir.normalized;
 			float SpawnRange = UnityEngine.Random.Range(5f, MaxRange);
@@ -668,8 +666,7 @@ public class Doctor : MonoBehaviour
 		Vector3 target = TimmyTR.position - transform.position;
 		// Flattened so the doctor only turns around the vertical axis.
 		target.y = 0;
-		Quaternion rot = Quaternion.LookRotation (target);
-		transform.rotation = rot;
+		transform.rotation = Quaternion.LookRotation (target);
 	}
 	// USE: IsRenderedFrom(DoctorRend, DoctorCamera);
 	public static bool IsRenderedFrom(Renderer renderer, Camera camera)
